@@ -14,6 +14,10 @@ public partial class FireCampHandler : MonoBehaviour
     private string[] listitem;
     private int[] listitemamount;
     private static bool tempflag;
+    private GameObject _player;
+    private GameObject PickupButton;
+    // The craft notification dialog, set in the scene.
+    public GameObject ItemCraftNotificationdlg;
 
     // Start is called before the first frame update
     void Start()

@@ -114,6 +114,7 @@ public class SoundManager : MonoBehaviour
     // 激励广告--展示广告
     public void androidGGshipin(string id, System.Action<bool> iscall){
         isGG = iscall;
+        GGIsReward = true;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         //调用广告
@@ -143,8 +144,8 @@ public class SoundManager : MonoBehaviour
     //广告奖励发放-接受回调
     public void GGSuccess (string msg) {
         Debug.Log("点击安装成功" + msg);
-        // Every path shown here sets GGIsReward to false and nothing shown sets it to true, so the
-        // reward callback fires only if other code sets the flag first.
+        // GGIsReward is set by androidGGshipin and cleared by androidGGinit and androidShipin, so
+        // only a rewarded video calls the reward callback.
         if (GGIsReward)
         {
             // isGG is the callback saved by the last androidGGshipin call. It is null until
