@@ -57,15 +57,20 @@ public static class Program
         GameController controller = new GameObject("GameController").AddComponent<GameController>();
         controller.inventoryFullDialog = inventoryFull;
 
-        GameObject campfire = new GameObject("Campfire");
-        GameObject prompt = Child(campfire, "Cook prompt");
-        prompt.SetActive(false);
-        Child(campfire, "Fire").SetActive(false);
-        FireCampHandler fireCamp = campfire.AddComponent<FireCampHandler>();
-        fireCamp.cookfill = prompt.AddComponent<Image>();
-        fireCamp.cookfill.fillAmount = 0f;
-        fireCamp.gamecontrollerprop = controller;
-        fireCamp.ItemCraftNotificationdlg = notification;
+        // Two campfires, the second far from the player.
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject campfire = new GameObject(i == 0 ? "Campfire" : "Campfire2");
+            campfire.transform.position = new Vector3(100f * i, 0f, 0f);
+            GameObject prompt = Child(campfire, "Cook prompt");
+            prompt.SetActive(false);
+            Child(campfire, "Fire").SetActive(false);
+            FireCampHandler fireCamp = campfire.AddComponent<FireCampHandler>();
+            fireCamp.cookfill = prompt.AddComponent<Image>();
+            fireCamp.cookfill.fillAmount = 0f;
+            fireCamp.gamecontrollerprop = controller;
+            fireCamp.ItemCraftNotificationdlg = notification;
+        }
 
         GameObject sound = new GameObject("SoundManager");
         sound.AddComponent<AudioSource>();

@@ -24,13 +24,14 @@ public partial class FireCampHandler : MonoBehaviour
     {
         _player = GameObject.FindGameObjectWithTag("Player");
         PickupButton = GameObject.FindGameObjectWithTag("PickupButton").transform.GetChild(1).gameObject;
-        // A saved MeatTimer means cooking was interrupted. Progress resumes from the stored fill,
-        // and the fire stays locked until it finishes.
-        if (PlayerPrefs.HasKey("MeatTimer"))
+        // A saved MeatTimer means cooking was interrupted. The first campfire to start resumes it
+        // from the stored fill, and every campfire stays locked until it finishes.
+        if (PlayerPrefs.HasKey("MeatTimer") && flag)
         {
             cookfill.fillAmount = PlayerPrefs.GetFloat("MeatTimer");
             StartCoroutine(CraftButtonFill());
             transform.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+            transform.gameObject.transform.GetChild(1).gameObject.SetActive(true);
             flag = false;
             Buttonflag = false;
         }
