@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public partial class FireCampHandler : MonoBehaviour
+public class FireCampHandler : MonoBehaviour
 {
     private float distance;
     public Image cookfill;
