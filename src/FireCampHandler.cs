@@ -143,8 +143,7 @@ public class FireCampHandler : MonoBehaviour
         Invoke("ErrorDlg", 2);
         // The cooked item has ID 49. If a stack already exists, the storage is updated instead of
         // adding a new slot.
-        bool ifitemExit = _inventory.checkIfItemAllreadyExist(49,1);
-        if (ifitemExit)
+        if (_inventory.checkIfItemAllreadyExist(49,1))
         {
             _inventory.updateDataBaseStroage();
         }
