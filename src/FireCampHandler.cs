@@ -13,7 +13,6 @@ public class FireCampHandler : MonoBehaviour
     public GameController gamecontrollerprop;
     private string[] listitem;
     private int[] listitemamount;
-    private static bool tempflag;
     private GameObject _player;
     private GameObject PickupButton;
     // The craft notification dialog, set in the scene.
